@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Plugin;
+using Plugin.Extension;
 using Resto.Front.Api;
 using Sentry;
 using Serilog;
@@ -45,6 +46,19 @@ public class PluginTests
         Assert.Contains("Error no terminal: InvalidOperationException", _log.Lines);
         plugin.Dispose();
         Assert.Equal("Info Plugin stopped.", _log.Lines[^1]);
+    }
+
+    [Fact]
+    public void IikoSinkMapsLevelsToHostLogCalls()
+    {
+        using (var logger = new LoggerConfiguration().WriteTo.IikoSink().CreateLogger())
+        {
+            logger.Fatal(new InvalidOperationException("boom"), "fatal {N}", 1);
+            logger.Error("error");
+            logger.Information("info");
+            logger.Warning("warning");
+        }
+        Assert.Equal(new[] { "Error fatal 1: InvalidOperationException", "Error error", "Info info", "Warn warning" }, _log.Lines);
     }
 
     private sealed class HostLog : ILog

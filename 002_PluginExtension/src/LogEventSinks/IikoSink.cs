@@ -20,12 +20,12 @@ namespace Plugin.Extension.LogEventSinks
 
             // An Error event with an exception must be matched before the plain Error branch, or
             // the exception would be dropped from the host log.
-            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+            if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
                 PluginContext.Log.Error(renderedLogEvent, logEvent.Exception);
             }
             
-            else if (logEvent.Level == LogEventLevel.Error)
+            else if (logEvent.Level >= LogEventLevel.Error)
             {
                 PluginContext.Log.Error(renderedLogEvent);
             }
@@ -37,8 +37,7 @@ namespace Plugin.Extension.LogEventSinks
             
             else
             {
-                // Every level other than Error and Information lands here, so Verbose, Debug,
-                // Warning and Fatal are all logged as warnings.
+                // Verbose, Debug and Warning are all logged as warnings.
                 PluginContext.Log.Warn(renderedLogEvent);
             }
         }
