@@ -48,9 +48,6 @@ namespace Resto.Front.Api.Attributes
     {
         public PluginLicenseModuleIdAttribute(int moduleId)
         {
-            ModuleId = moduleId;
         }
-
-        public int ModuleId { get; }
     }
 }
