@@ -18,7 +18,7 @@ namespace Plugin.Extension.LogEventSinks
         {
             var renderedLogEvent = logEvent.RenderMessage(_formatProvider);
 
-            // An Error event with an exception must be matched before the plain Error branch, or
+            // An Error or Fatal event with an exception must be matched before the plain Error branch, or
             // the exception would be dropped from the host log.
             if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
