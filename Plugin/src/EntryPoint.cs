@@ -48,9 +48,9 @@ namespace Plugin
 
 				Log.Warning(
 					"Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}",
-					"iiko-ixtano",
-					"0.5.9",
-					"official");
+					Consts.ProjectName,
+					Consts.ReleaseVersion,
+					Consts.ReleaseType);
 			}
 			catch (Exception e)
 			{
@@ -67,10 +67,10 @@ namespace Plugin
 		private static void InitializeLogger()
 		{
 			Log.Logger = new LoggerConfiguration()
-				.Enrich.WithProperty("ProjectName", "iiko-ixtano")
-				.Enrich.WithProperty("SourceName", "plugin")
-				.Enrich.WithProperty("ReleaseVersion", "0.5.9")
-				.Enrich.WithProperty("ReleaseType", "official")
+				.Enrich.WithProperty("ProjectName", Consts.ProjectName)
+				.Enrich.WithProperty("SourceName", Consts.SourceName)
+				.Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
+				.Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
 				.WriteTo.Sentry(
 					item =>
 					{
@@ -78,17 +78,17 @@ namespace Plugin
 						item.SendDefaultPii = true;
 						item.StackTraceMode = StackTraceMode.Enhanced;
 						item.MaxBreadcrumbs = 300;
-						item.Environment = "official";
-						item.Release = "0.5.9";
+						item.Environment = Consts.ReleaseType;
+						item.Release = Consts.ReleaseVersion;
 						item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
 						// Information-level entries only become breadcrumbs, and only Warning and
 						// above are sent to Sentry as events. This is why the start message is
 						// logged as a warning.
 						item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
-						item.DefaultTags.Add("ProjectName", "iiko-ixtano");
-						item.DefaultTags.Add("SourceName", "plugin");
-						item.DefaultTags.Add("ReleaseVersion", "0.5.9");
-						item.DefaultTags.Add("ReleaseType", "official");
+						item.DefaultTags.Add("ProjectName", Consts.ProjectName);
+						item.DefaultTags.Add("SourceName", Consts.SourceName);
+						item.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
+						item.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
 						AddIikoTags(item);
 					})
 				.WriteTo.IikoSink()
